@@ -1,0 +1,77 @@
+using System;
+using System.Collections;
+
+namespace Fuddy.Helpers
+{
+    
+    /// <summary>
+    /// Reports speed as a rolling average over the last MAX_QUEUE samples.
+    /// </summary>
+    public class SpeedCalculator
+    {
+        public long TotalByteDownload = 0;
+        public long TotalMillisecond = 0;
+        private const int MAX_QUEUE = 20;
+        Queue SpeedHistoryQueue = new Queue();
+
+        public SpeedCalculator()
+        {
+        }
+
+        //Return byte per seconds
+        public String GetSpeed(long LastestByteDownload, long InMillisecond)
+        {
+            SpeedHistoryQueue.Enqueue(new SpeedHistory()
+            {
+                ByteDownload = LastestByteDownload,
+                InMillisecond = InMillisecond
+            });
+            TotalByteDownload += LastestByteDownload;
+            TotalMillisecond += InMillisecond;
+            // Keeps the window at 20 samples; when a 21st is added, the oldest is removed from
+            // both totals.
+            if (SpeedHistoryQueue.Count > MAX_QUEUE)
+            {
+                SpeedHistory d = (SpeedHistory)SpeedHistoryQueue.Dequeue();
+                TotalByteDownload -= d.ByteDownload;
+                TotalMillisecond -= d.InMillisecond;
+            }
+            // Bytes per millisecond times 1000 gives bytes per second. For example, 2,000,000
+            // bytes over 4,000 ms gives 500 × 1000 = 500000, shown as "488.281 kB/s".
+            return SizeHumanReadable(TotalByteDownload / TotalMillisecond * 1000f);
+        }
+
+        //Convert float to byte size and return human readable version
+        String SizeHumanReadable(float size)
+        {
+            float fi = size;
+            String[] units = new String[] { "byte", "kB", "MB", "GB", "TB" };
+            int i = 0;
+            // Exactly 1024 stays in the lower unit.
+            while (fi > 1024)
+            {
+                fi = fi / 1024;
+                i++;
+            }
+
+            return fi.ToString("F3") + " " + units[i] + "/s";
+        }
+
+        /// <summary>
+        /// Clears the window and totals so a new download starts without old samples.
+        /// </summary>
+        public void Reset()
+        {
+            SpeedHistoryQueue.Clear();
+            TotalByteDownload = 0;
+            TotalMillisecond = 0;
+        }
+
+    }
+
+    public class SpeedHistory
+    {
+        public long ByteDownload { get; set; }
+        public long InMillisecond { get; set; }
+    }
+}
