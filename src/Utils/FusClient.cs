@@ -42,6 +42,11 @@ namespace Fuddy.Utils
             };
         }
         /// <summary>
+        /// The base address every request goes to: the FUS_SERVER environment variable when it is
+        /// set, else host.
+        /// </summary>
+        static string Host(string host) => Environment.GetEnvironmentVariable("FUS_SERVER") ?? host;
+        /// <summary>
         /// Posts an empty body. Only a 200 response stores the NONCE header into Auth.Nonce. Any
         /// other status or any exception returns false and leaves the stored nonce as it was.
         /// </summary>
@@ -49,7 +54,7 @@ namespace Fuddy.Utils
         {
             try
             {
-                var response = await "https://neofussvr.sslcs.cdngc.net/"
+                var response = await Host("https://neofussvr.sslcs.cdngc.net/")
                     .AppendPathSegment("NF_DownloadGenerateNonce.do")
                     .WithCookies(jar)
                     .WithHeader("Content-Type", "application/xml; charset=utf-8")
@@ -184,7 +189,7 @@ namespace Fuddy.Utils
                 {
                         // path and file are joined into a single file query value. The download
                         // host differs from the host that issued the nonce.
-                        var req = "https://cloud-neofussvr.samsungmobile.com/"
+                        var req = Host("https://cloud-neofussvr.samsungmobile.com/")
                         .AppendPathSegment("NF_DownloadBinaryForMass.do")
                         .SetQueryParams(new[] { "file=" + path + file })
                         .WithCookies(jar)
@@ -325,7 +330,7 @@ namespace Fuddy.Utils
             var dataString = string.Empty;
             try
             {
-                var response = await "https://neofussvr.sslcs.cdngc.net/"
+                var response = await Host("https://neofussvr.sslcs.cdngc.net/")
                     .AppendPathSegment(path)
                     .WithCookies(jar)
                     .WithHeader("Content-Type", "application/xml; charset=utf-8")
@@ -366,7 +371,7 @@ namespace Fuddy.Utils
                 HttpRequestMessage req = new HttpRequestMessage()
                 {
                     Method = System.Net.Http.HttpMethod.Get,
-                    RequestUri = new Uri("https://fota-cloud-dn.ospserver.net/" + path),
+                    RequestUri = new Uri(Host("https://fota-cloud-dn.ospserver.net/") + path),
                 };
 
                 var response = await client.SendAsync(req, token).ConfigureAwait(false);

@@ -19,6 +19,13 @@ namespace Fuddy.XML
 		public string Data { get; set; }
 	}
 
+	[XmlRoot(ElementName="BINARY_NAME")]
+	public class BINARYNAME
+	{
+		[XmlElement(ElementName="Data")]
+		public string Data { get; set; }
+	}
+
 	[XmlRoot(ElementName="DESCRIPTION")]
 	public class DESCRIPTION
 	{
