@@ -150,6 +150,10 @@ namespace Fuddy.Utils
                 }
                 pending += read;
                 var blocks = pending - pending % 16;
+                if (blocks == 0)
+                {
+                    continue;
+                }
                 var count = decryptor.TransformBlock(buffer, 0, blocks, decrypted, 0);
                 await output.WriteAsync(decrypted, 0, count, token).ConfigureAwait(false);
                 Buffer.BlockCopy(buffer, blocks, buffer, 0, pending - blocks);
