@@ -44,6 +44,8 @@ namespace Fuddy
 	</FUSBody>
 </FUSMsg>";
 
+        static readonly string Modes = string.Join(", ", Enum.GetNames(typeof(DownloadMode)));
+
         internal static int Main(string[] args)
         {
             return Run(args).GetAwaiter().GetResult();
@@ -54,14 +56,14 @@ namespace Fuddy
             if (args.Length < 2)
             {
                 Console.WriteLine("Usage: Program <model> <region> [imei] [mode] [folder]");
-                Console.WriteLine("mode: " + string.Join(", ", Enum.GetNames(typeof(DownloadMode))));
+                Console.WriteLine("mode: " + Modes);
                 return 1;
             }
             string model = args[0], region = args[1];
             var mode = DownloadMode.DownloadThenDecryptAndUnzip;
             if (args.Length > 3 && !Enum.TryParse(args[3], out mode))
             {
-                Console.WriteLine($"Unknown mode {args[3]}; use one of " + string.Join(", ", Enum.GetNames(typeof(DownloadMode))));
+                Console.WriteLine($"Unknown mode {args[3]}; use one of {Modes}");
                 return 1;
             }
             var folder = args.Length > 4 ? args[4] : Directory.GetCurrentDirectory();
