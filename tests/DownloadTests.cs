@@ -51,7 +51,7 @@ namespace Fuddy.Tests
     {
         const string Model = "SM-A000", Region = "XXV", Imei = "355555555555555";
         const string Latest = "A000XXU2BVA1/A000OXM2BVA1/A000XXU2BVA1/A000XXU2BVA1";
-        const string File = "SM-A000_1_A000XXU2BVA1_fac.zip.enc4";
+        const string File = "SM-A000_1_A000XXU2BVA1_fac.zip.enc4", Zip = "SM-A000_1_A000XXU2BVA1_fac.zip";
 
         static string NewFolder()
         {
@@ -90,15 +90,15 @@ namespace Fuddy.Tests
         }
 
         [Theory]
-        [InlineData(DownloadMode.DownloadThenDecryptAndUnzip, new[] { "AP_A000XXU2BVA1.tar.md5", "BL_A000XXU2BVA1.tar.md5", "CP_A000XXU2BVA1.tar.md5", "CSC_A000XXU2BVA1.tar.md5", "SM-A000_1_A000XXU2BVA1_fac.zip", File })]
-        [InlineData(DownloadMode.DownloadThenDecryptAndUnzipLater, new[] { "SM-A000_1_A000XXU2BVA1_fac.zip", File })]
-        [InlineData(DownloadMode.DownloadInMemoryAndDecrypt, new[] { "SM-A000_1_A000XXU2BVA1_fac.zip" })]
+        [InlineData(DownloadMode.DownloadThenDecryptAndUnzip, new[] { "AP_A000XXU2BVA1.tar.md5", "BL_A000XXU2BVA1.tar.md5", "CP_A000XXU2BVA1.tar.md5", "CSC_A000XXU2BVA1.tar.md5", Zip, File })]
+        [InlineData(DownloadMode.DownloadThenDecryptAndUnzipLater, new[] { Zip, File })]
+        [InlineData(DownloadMode.DownloadInMemoryAndDecrypt, new[] { Zip })]
         public void DownloadsTheLatestInEachMode(DownloadMode mode, string[] expected)
         {
             var folder = NewFolder();
             Assert.Equal(0, Program.Main(new[] { Model, Region, Imei, mode.ToString(), folder }));
             Assert.Equal(expected, Names(folder));
-            using (var zip = ZipFile.OpenRead(Path.Combine(folder, "SM-A000_1_A000XXU2BVA1_fac.zip")))
+            using (var zip = ZipFile.OpenRead(Path.Combine(folder, Zip)))
             {
                 Assert.Equal(4, zip.Entries.Count);
             }
@@ -116,20 +116,12 @@ namespace Fuddy.Tests
             System.IO.File.WriteAllBytes(Path.Combine(partial, File), encrypted.Take(300001).ToArray());
             Assert.Equal(0, Program.Main(new[] { Model, Region, Imei, "DownloadThenDecryptAndUnzipLater", partial }));
             Assert.Equal(encrypted, System.IO.File.ReadAllBytes(Path.Combine(partial, File)));
-            Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(full, "SM-A000_1_A000XXU2BVA1_fac.zip")), System.IO.File.ReadAllBytes(Path.Combine(partial, "SM-A000_1_A000XXU2BVA1_fac.zip")));
+            Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(full, Zip)), System.IO.File.ReadAllBytes(Path.Combine(partial, Zip)));
 
             // With the file complete, nothing is downloaded: no server is needed.
-            System.IO.File.Delete(Path.Combine(full, "SM-A000_1_A000XXU2BVA1_fac.zip"));
-            var server = Environment.GetEnvironmentVariable("FUS_SERVER");
-            Environment.SetEnvironmentVariable("FUS_SERVER", $"http://127.0.0.1:{StandInServer.FreePort()}/");
-            try
-            {
-                Assert.True(await FusClient.DownloadBinary("/unused/", File, full, DownloadMode.DownloadThenDecryptAndUnzip, encrypted.Length, CancellationToken.None));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("FUS_SERVER", server);
-            }
+            System.IO.File.Delete(Path.Combine(full, Zip));
+            await WithNothingListening(async () =>
+                Assert.True(await FusClient.DownloadBinary("/unused/", File, full, DownloadMode.DownloadThenDecryptAndUnzip, encrypted.Length, CancellationToken.None)));
             Assert.Equal(6, Names(full).Length);
         }
 
@@ -152,13 +144,22 @@ namespace Fuddy.Tests
         [Fact]
         public async Task NothingListening()
         {
-            var server = Environment.GetEnvironmentVariable("FUS_SERVER");
-            Environment.SetEnvironmentVariable("FUS_SERVER", $"http://127.0.0.1:{StandInServer.FreePort()}/");
-            try
+            await WithNothingListening(async () =>
             {
                 Assert.False(await FusClient.GenerateNonce());
                 Assert.Equal(0, (await FusClient.DownloadBinaryInform("<FUSMsg/>")).Status);
                 Assert.Empty(await FusClient.GetFotaList(Model, Region, CancellationToken.None));
+            });
+        }
+
+        /// <summary>Runs test with FUS_SERVER pointing at a port where nothing listens.</summary>
+        static async Task WithNothingListening(Func<Task> test)
+        {
+            var server = Environment.GetEnvironmentVariable("FUS_SERVER");
+            Environment.SetEnvironmentVariable("FUS_SERVER", $"http://127.0.0.1:{StandInServer.FreePort()}/");
+            try
+            {
+                await test();
             }
             finally
             {
