@@ -25,5 +25,13 @@ namespace Fuddy.Tests
             speed.Reset();
             Assert.Equal(expected, speed.GetSpeed(2000000, 4000));
         }
+
+        [Fact]
+        public void KeepsFractionsAndTakesASampleWithNoTime()
+        {
+            var speed = new SpeedCalculator();
+            Assert.Equal(0f.ToString("F3") + " byte/s", speed.GetSpeed(1500, 0));
+            Assert.Equal(1.465f.ToString("F3") + " kB/s", speed.GetSpeed(0, 1000));
+        }
     }
 }

@@ -36,9 +36,9 @@ namespace Fuddy.Helpers
                 TotalByteDownload -= d.ByteDownload;
                 TotalMillisecond -= d.InMillisecond;
             }
-            // Bytes per millisecond times 1000 gives bytes per second. For example, 2,000,000
-            // bytes over 4,000 ms gives 500 × 1000 = 500000, shown as "488.281 kB/s".
-            return SizeHumanReadable(TotalByteDownload / TotalMillisecond * 1000f);
+            // Bytes times 1000 over milliseconds gives bytes per second, and no time yet gives 0.
+            // For example, 2,000,000 bytes over 4,000 ms gives 500000, shown as "488.281 kB/s".
+            return SizeHumanReadable(TotalMillisecond == 0 ? 0 : TotalByteDownload * 1000f / TotalMillisecond);
         }
 
         //Convert float to byte size and return human readable version
