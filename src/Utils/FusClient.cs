@@ -273,7 +273,7 @@ namespace Fuddy.Utils
                     }
                     else
                     {
-                        return true;
+                        return false;
                     }
                 }
                 catch (Exception e)
