@@ -48,13 +48,7 @@ namespace Fuddy.Utils
         /// </summary>
         private static string GetSignature(string plainNonce)
         {
-            var key = new StringBuilder();
-            foreach (var c in plainNonce)
-            {
-                key.Append(Key1[c % 16]);
-            }
-            key.Append(Key2);
-            using (var aes = CreateAes(key.ToString()))
+            using (var aes = CreateAes(GetLogicCheck(Key1, plainNonce) + Key2))
             using (var encryptor = aes.CreateEncryptor())
             {
                 var data = Encoding.ASCII.GetBytes(plainNonce);

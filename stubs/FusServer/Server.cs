@@ -194,7 +194,7 @@ namespace FusServer
             {
                 return false;
             }
-            var key = new string(nonce.Select(c => Key1[c % 16]).ToArray()) + Key2;
+            var key = LogicCheck(Key1, nonce) + Key2;
             return signature == Convert.ToBase64String(Encrypt(CipherMode.CBC, Encoding.ASCII.GetBytes(key), Encoding.ASCII.GetBytes(nonce)));
         }
 
