@@ -19,22 +19,22 @@ namespace Fuddy.Helpers
         }
 
         //Return byte per seconds
-        public String GetSpeed(long LastestByteDownload, long InMillisecond)
+        public String GetSpeed(long LatestByteDownload, long InMillisecond)
         {
             SpeedHistoryQueue.Enqueue(new SpeedHistory()
             {
-                ByteDownload = LastestByteDownload,
+                ByteDownload = LatestByteDownload,
                 InMillisecond = InMillisecond
             });
-            TotalByteDownload += LastestByteDownload;
+            TotalByteDownload += LatestByteDownload;
             TotalMillisecond += InMillisecond;
             // Keeps the window at 20 samples; when a 21st is added, the oldest is removed from
             // both totals.
             if (SpeedHistoryQueue.Count > MAX_QUEUE)
             {
-                SpeedHistory d = (SpeedHistory)SpeedHistoryQueue.Dequeue();
-                TotalByteDownload -= d.ByteDownload;
-                TotalMillisecond -= d.InMillisecond;
+                SpeedHistory oldest = (SpeedHistory)SpeedHistoryQueue.Dequeue();
+                TotalByteDownload -= oldest.ByteDownload;
+                TotalMillisecond -= oldest.InMillisecond;
             }
             // Bytes times 1000 over milliseconds gives bytes per second, and no time yet gives 0.
             // For example, 2,000,000 bytes over 4,000 ms gives 500000, shown as "488.281 kB/s".
@@ -44,17 +44,16 @@ namespace Fuddy.Helpers
         //Convert float to byte size and return human readable version
         String SizeHumanReadable(float size)
         {
-            float fi = size;
             String[] units = new String[] { "byte", "kB", "MB", "GB", "TB" };
             int i = 0;
             // Exactly 1024 stays in the lower unit.
-            while (fi > 1024)
+            while (size > 1024)
             {
-                fi = fi / 1024;
+                size = size / 1024;
                 i++;
             }
 
-            return fi.ToString("F3") + " " + units[i] + "/s";
+            return size.ToString("F3") + " " + units[i] + "/s";
         }
 
         /// <summary>
