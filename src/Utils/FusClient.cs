@@ -5,7 +5,6 @@ using Fuddy.XML;
 using System;
 using Fuddy.ViewModel;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -166,8 +165,8 @@ namespace Fuddy.Utils
                 // This mode checks the output name, which is file without its last extension. If
                 // that output is already near full size, the method returns true with no download
                 // and no decryption.
-                var enfname = Path.GetFileNameWithoutExtension(file);
-                filePath = Path.Combine(saveFolder, enfname);
+                var outputName = Path.GetFileNameWithoutExtension(file);
+                filePath = Path.Combine(saveFolder, outputName);
                 if (File.Exists(filePath))
                 {
                     FileInfo info = new FileInfo(filePath);
@@ -235,7 +234,7 @@ namespace Fuddy.Utils
                                     mode,
                                     FileSize,
                                     token,
-                                    retry++).ConfigureAwait(false);
+                                    retry).ConfigureAwait(false);
                             }
 
                             return result;
@@ -327,7 +326,6 @@ namespace Fuddy.Utils
         private static async Task<FusRequest> XMLFUSRequest(string path, string xml)
         {
             xml = Regex.Replace(xml, @"\r\n?|\n|\t", string.Empty);
-            var dataString = string.Empty;
             try
             {
                 var response = await Host("https://neofussvr.sslcs.cdngc.net/")
@@ -356,7 +354,7 @@ namespace Fuddy.Utils
                 Console.WriteLine(e.StackTrace);
                 Console.WriteLine(e.HResult);
                 Console.WriteLine(e.InnerException);
-                return new FusRequest { Status = 0, XMLResponse = dataString };
+                return new FusRequest { Status = 0, XMLResponse = string.Empty };
             }
         }
         /// <summary>
@@ -389,9 +387,8 @@ namespace Fuddy.Utils
                     XMLResponse = string.Empty,
                 };
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                var inner = e.InnerException;
                 return new FusRequest { Status = 0, XMLResponse = string.Empty };
             }
         }
@@ -402,22 +399,20 @@ namespace Fuddy.Utils
         /// </summary>
         public static async Task<List<string>> GetFotaList(string model, string region, CancellationToken token)
         {
-            var sw = Stopwatch.StartNew();
             // For region "XYZ" and model "ABC", this requests firmware/XYZ/ABC/version.xml.
             var response = await GetFOTAInfo($"firmware/{region}/{model}/version.xml", token).ConfigureAwait(false);
-            sw.Stop();
 
             if (response.Status != 200)
                 return new List<string>();
 
             List<string> list = new List<string>();
-            var x = new XmlSerializer(typeof(Versioninfo));
+            var serializer = new XmlSerializer(typeof(Versioninfo));
 
             try
             {
                 using (var reader = new StringReader(response.XMLResponse))
                 {
-                    var result = (Versioninfo)x.Deserialize(reader);
+                    var result = (Versioninfo)serializer.Deserialize(reader);
                     if (!string.IsNullOrEmpty(result.Firmware.Version.Latest.Text))
                     {
                         list.Add(result.Firmware.Version.Latest.Text);
@@ -431,7 +426,7 @@ namespace Fuddy.Utils
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // A parse failure returns whatever versions were added before it, possibly none.
                 return list;
